@@ -45,6 +45,7 @@ public class BuyEventPopup : MonoBehaviour {
 
     public void SetDescription(string desc)
     {
+        titleDesc.text = Localization.Get(desc);
     }
 
     /// <summary>

@@ -113,7 +113,7 @@ public class ShopPage : MonoBehaviour, IIAPHelperListener {
         Dictionary<string, int> adsWatchCountForZoneIdDict = (Dictionary<string, int>)notification.userInfo["watchCountDict"];
 
         // Coins are granted only for a successful watch in the "GetStar" zone.
-        if (result == EAdsResult.Success) {
+        if (result == EAdsResult.Finished) {
             if (zoneId.Equals("GetStar")) {
                 Debug.Log("별한개 추가 해 야 함");
                 AddStar();

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public enum ETileState
 {
-	Close,
+	Lock,
 	Open,
 	Flag,
 	Question,
@@ -88,7 +88,7 @@ public class Tile
 		{
 			sprite_name = "block_question";
 		}
-		else if( State == ETileState.Close )
+		else if( State == ETileState.Lock )
 		{
 			// In flag mode every closed tile uses the flag-mode sprite, even on event maps.
 			if( tileMode == TileManager.ETileMode.Flag )

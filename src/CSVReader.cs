@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Reads a CSV under Resources into objects: the header row names the members, and each data row
+/// becomes one T with those members set, converted to their types. An empty cell keeps the
+/// member's default; a bool cell is TRUE/FALSE or 1/0.
+/// </summary>
+public static class CSVReader
+{
+    const BindingFlags MEMBER_FLAGS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+    public static List<T> Read<T>(string resourcePath) where T : new()
+    {
+        List<T> list = new List<T>();
+
+        TextAsset data = Resources.Load<TextAsset>(resourcePath);
+        if (data == null)
+        {
+            Debug.LogError("CSVReader::Read() -> no resource " + resourcePath);
+            return list;
+        }
+
+        string[] lines = data.text.Replace("\r", string.Empty).Split('\n');
+        string[] header = lines[0].Split(',');
+
+        for (int i = 1; i < lines.Length; i++)
+        {
+            if (string.IsNullOrEmpty(lines[i].Trim()))
+                continue;
+
+            string[] values = lines[i].Split(',');
+            T item = new T();
+
+            for (int j = 0; j < header.Length && j < values.Length; j++)
+            {
+                string value = values[j].Trim();
+                if (value.Length == 0)
+                    continue;
+
+                SetMember(item, header[j].Trim(), value);
+            }
+
+            list.Add(item);
+        }
+
+        return list;
+    }
+
+    static void SetMember(object item, string name, string value)
+    {
+        FieldInfo field = item.GetType().GetField(name, MEMBER_FLAGS);
+        if (field != null)
+        {
+            field.SetValue(item, ConvertValue(value, field.FieldType));
+            return;
+        }
+
+        PropertyInfo property = item.GetType().GetProperty(name, MEMBER_FLAGS);
+        if (property != null && property.CanWrite)
+        {
+            property.SetValue(item, ConvertValue(value, property.PropertyType));
+        }
+    }
+
+    static object ConvertValue(string value, Type type)
+    {
+        if (type == typeof(bool))
+        {
+            return value == "1" || value.Equals("true", StringComparison.OrdinalIgnoreCase);
+        }
+        if (type.IsEnum)
+        {
+            return Enum.Parse(type, value);
+        }
+        return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+    }
+}
