@@ -4,8 +4,9 @@ using System.IO;
 /// <summary>
 /// Starts the game as the device would: builds "Game 1", then reads commands, one a line, from
 /// standard input until `quit`, Application.Quit or the end of input.
-///   dotnet run --project example -- [--data FOLDER] [--seed N] [--server URL]
-/// The folder, seed and server can also come from GAME_DATA_DIR, GAME_SEED and GAME_SERVER_URL.
+///   dotnet run --project example -- [--data FOLDER] [--seed N] [--server URL] [--ad-fill 0]
+/// These can also come from GAME_DATA_DIR, GAME_SEED, GAME_SERVER_URL and GAME_AD_FILL; with an
+/// ad fill of 0 the ad network has no ad to give.
 /// </summary>
 public static class Program
 {
@@ -16,6 +17,7 @@ public static class Program
         string server = Option(args, "--server", "GAME_SERVER_URL");
         if (server != null)
             NetworkHandler.SERVER_IP = server;
+        AdNetwork.HasFill = Option(args, "--ad-fill", "GAME_AD_FILL") != "0";
 
         GameHost host = new GameHost(Console.Out);
         host.Start(dataPath, seed);

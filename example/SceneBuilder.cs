@@ -138,6 +138,11 @@ public class SceneBuilder
         Set(tileManager, "flagEffectPrefabSample", Template<UISprite>("FlagEffect").gameObject);
         Set(tileManager, "undoPositionEffectPrefabSample", Template<UISprite>("UndoPositionEffect").gameObject);
 
+        // The flash stays outside the game UI, which hides while the cleared map is captured.
+        UISprite flash = Add<UISprite>(gameUI.transform.parent.gameObject, "WhiteFlash");
+        flash.alpha = 0f;
+        Set(tileManager, "whiteSprite", flash);
+
         GameObject hud = Child(gameUI, "HUD");
         GameObject flagButton = Child(hud, "FlagButton");
         Set(tileManager, "flagButtonObject", flagButton);

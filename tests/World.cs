@@ -29,6 +29,17 @@ public sealed class World : IDisposable
         Host.Start(DataPath, seed);
     }
 
+    /// <summary>
+    /// A fresh world with a map opened from its menu cell, as a tap on the cell does.
+    /// </summary>
+    public static World OpenMap(string cellPath)
+    {
+        World world = new World();
+        world.Host.Click(cellPath, "OnClickedCell");
+        Engine.Run(1f);
+        return world;
+    }
+
     public static T Get<T>() where T : MonoBehaviour
     {
         return SceneSingleton<T>.Instance;
