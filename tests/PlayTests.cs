@@ -244,6 +244,7 @@ public class PlayTests
 
             world.Host.Click("SuccessPopup", "OnWorldMapButtonClicked");
             Engine.Run(1f);
+            Assert.Contains(World.Get<ThumbnailManager>().clearMapGrid.GetComponentsInChildren<Thumbnailcell>(true), c => c.gameObject.activeSelf && c.nationInfoData.Name == "Cuba");
             world.Host.Click("NewGrid/Cell1", "OnClickedCell");
             Engine.Run(2f);
             Win(world);
