@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -136,39 +137,45 @@ public class GameHost
     #region Button events
 
     /// <summary>
-    /// A UI button's event: the method on the object's scripts, or on the GameObject itself.
+    /// A UI button's event: the method on the object's scripts, or on the GameObject itself; of
+    /// several objects or overloads that fit, the first that takes the arguments.
     /// </summary>
     public void Click(string objectName, string methodName, params string[] args)
     {
-        GameObject target = Find(objectName);
-        if (target == null)
+        List<GameObject> targets = FindAll(objectName);
+        if (targets.Count == 0)
         {
             output.WriteLine("no object " + objectName);
             return;
         }
 
-        foreach (object receiver in target.GetComponents<MonoBehaviour>().Cast<object>().Append(target))
+        string problem = "no method " + methodName + " on " + objectName;
+        foreach (GameObject target in targets)
         {
-            MethodInfo method = receiver.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
-            if (method == null)
-                continue;
+            foreach (object receiver in target.GetComponents<MonoBehaviour>().Cast<object>().Append(target))
+            {
+                foreach (MethodInfo method in receiver.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
+                {
+                    if (method.Name != methodName || method.GetParameters().Length != args.Length)
+                        continue;
 
-            object[] values;
-            try
-            {
-                values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
+                    object[] values;
+                    try
+                    {
+                        values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
+                    }
+                    catch (Exception e) when (e is FormatException || e is InvalidCastException || e is ArgumentException)
+                    {
+                        problem = "bad arguments for " + methodName + ": " + e.Message;
+                        continue;
+                    }
+                    Engine.Step(() => method.Invoke(receiver, values));
+                    Engine.Step();
+                    return;
+                }
             }
-            catch (Exception e) when (e is FormatException || e is InvalidCastException || e is ArgumentException)
-            {
-                output.WriteLine("bad arguments for " + methodName + ": " + e.Message);
-                return;
-            }
-            Engine.Step(() => method.Invoke(receiver, values));
-            Engine.Step();
-            return;
         }
-        output.WriteLine("no method " + methodName + " on " + objectName);
+        output.WriteLine(problem);
     }
 
     static object Convert(string text, Type type)
@@ -178,22 +185,32 @@ public class GameHost
         return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
-    /// <summary>
-    /// An object by name, by a path of names ending in its name, or by one of its scripts' class
-    /// names; inactive objects too, active ones first.
-    /// </summary>
     public static GameObject Find(string name)
     {
-        List<GameObject> found = new List<GameObject>();
-        foreach (GameObject root in Engine.RootObjects)
+        return FindAll(name).FirstOrDefault();
+    }
+
+    /// <summary>
+    /// The objects with that name, or a path of names ending in it, then those with a script of
+    /// that class name; inactive objects too, active ones first. NAME[i] picks the i-th of them.
+    /// </summary>
+    public static List<GameObject> FindAll(string name)
+    {
+        int index = -1;
+        Match indexed = Regex.Match(name, @"^(.*)\[(\d+)\]$");
+        if (indexed.Success)
         {
-            foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
-            {
-                if (PathOf(t).EndsWith("/" + name) || t.GetComponents<MonoBehaviour>().Any(c => c.GetType().Name == name))
-                    found.Add(t.gameObject);
-            }
+            name = indexed.Groups[1].Value;
+            index = int.Parse(indexed.Groups[2].Value);
         }
-        return found.OrderBy(go => go.activeInHierarchy ? 0 : 1).FirstOrDefault();
+
+        List<Transform> all = Engine.RootObjects.SelectMany(root => root.GetComponentsInChildren<Transform>(true)).ToList();
+        List<GameObject> found = all.Where(t => PathOf(t).EndsWith("/" + name)).Select(t => t.gameObject).OrderBy(go => go.activeInHierarchy ? 0 : 1)
+            .Concat(all.Where(t => t.GetComponents<MonoBehaviour>().Any(c => c.GetType().Name == name)).Select(t => t.gameObject).OrderBy(go => go.activeInHierarchy ? 0 : 1))
+            .Distinct().ToList();
+        if (index >= 0)
+            return found.Skip(index).Take(1).ToList();
+        return found;
     }
 
     static string PathOf(Transform t)
@@ -248,6 +265,9 @@ public class GameHost
         UISprite sprite = go.GetComponent<UISprite>();
         if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
             text.AppendFormat(" sprite={0}", sprite.spriteName);
+        Thumbnailcell cell = go.GetComponent<Thumbnailcell>();
+        if (cell != null && cell.nationInfoData != null)
+            text.AppendFormat(" map={0}", cell.nationInfoData.Name);
         UIWidget widget = go.GetComponent<UIWidget>();
         if (widget != null && widget.alpha < 1f)
             text.AppendFormat(CultureInfo.InvariantCulture, " alpha={0:0.##}", widget.alpha);
