@@ -4,7 +4,6 @@ using UnityEngine;
 public class UIPanel : MonoBehaviour
 {
     public float alpha = 1f;
-    public int depth;
     public int startingRenderQueue = 3000;
     // Clip rectangle: centre x, centre y, width, height, in the panel's space.
     public Vector4 baseClipRegion;

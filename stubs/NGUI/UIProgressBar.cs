@@ -1,13 +1,6 @@
-// Stand-in for NGUI's UIProgressBar: keeps its value, 0 to 1.
+// Stand-in for NGUI's UIProgressBar: the game only shows and hides it, so it holds nothing.
 using UnityEngine;
 
 public class UIProgressBar : MonoBehaviour
 {
-    [SerializeField] float mValue = 1f;
-
-    public float value
-    {
-        get { return mValue; }
-        set { mValue = Mathf.Clamp01(value); }
-    }
 }

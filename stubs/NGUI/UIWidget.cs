@@ -1,11 +1,10 @@
-// Stand-in for NGUI's UIWidget: a rectangle of the UI with a size, a colour and a depth; nothing is drawn.
+// Stand-in for NGUI's UIWidget: a rectangle of the UI with a size and a colour; nothing is drawn.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
     public int width = 100;
     public int height = 100;
-    public int depth;
     public Color color = Color.white;
 
     public float alpha

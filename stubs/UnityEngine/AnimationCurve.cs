@@ -6,22 +6,14 @@ namespace UnityEngine
     [Serializable]
     public struct Keyframe
     {
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f)
-        {
-        }
-
-        public Keyframe(float time, float value, float inTangent, float outTangent)
+        public Keyframe(float time, float value)
         {
             this.time = time;
             this.value = value;
-            this.inTangent = inTangent;
-            this.outTangent = outTangent;
         }
 
-        public float time { get; set; }
-        public float value { get; set; }
-        public float inTangent { get; set; }
-        public float outTangent { get; set; }
+        public float time { get; }
+        public float value { get; }
     }
 
     [Serializable]
@@ -33,32 +25,17 @@ namespace UnityEngine
         {
         }
 
+        // Kept sorted by time.
         public AnimationCurve(params Keyframe[] keys)
         {
-            this.keys = keys;
-        }
-
-        // Kept sorted by time.
-        public Keyframe[] keys
-        {
-            get { return (Keyframe[])m_Keys.Clone(); }
-            set
-            {
-                Keyframe[] sorted = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();
-                Array.Sort(sorted, (p, q) => p.time.CompareTo(q.time));
-                m_Keys = sorted;
-            }
-        }
-
-        public int length
-        {
-            get { return m_Keys.Length; }
+            Keyframe[] sorted = (Keyframe[])keys.Clone();
+            Array.Sort(sorted, (p, q) => p.time.CompareTo(q.time));
+            m_Keys = sorted;
         }
 
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
-            float slope = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
+            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
         }
 
         public float Evaluate(float time)

@@ -8,18 +8,12 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork,
     }
 
     public static class Application
     {
         private static string dataPath;
-
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
 
         // The folder the host sets (created when asked for, as Unity's always exists).
         public static string persistentDataPath

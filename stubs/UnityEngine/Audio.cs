@@ -10,7 +10,6 @@ namespace UnityEngine
         }
 
         public int samples { get; private set; }
-        public int channels { get; private set; }
         public int frequency { get; private set; }
 
         // Seconds.
@@ -21,7 +20,7 @@ namespace UnityEngine
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            AudioClip clip = new AudioClip { samples = lengthSamples, channels = channels, frequency = frequency };
+            AudioClip clip = new AudioClip { samples = lengthSamples, frequency = frequency };
             clip.name = name;
             return clip;
         }
@@ -71,11 +70,6 @@ namespace UnityEngine
         public void Stop()
         {
             playing = false;
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale)

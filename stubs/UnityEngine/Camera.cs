@@ -48,16 +48,6 @@ namespace UnityEngine
             set { m_OrthographicSize = value; }
         }
 
-        public float aspect
-        {
-            get { return (float)pixelWidth / pixelHeight; }
-        }
-
-        public int pixelWidth
-        {
-            get { return Screen.width; }
-        }
-
         public int pixelHeight
         {
             get { return Screen.height; }

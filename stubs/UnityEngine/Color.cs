@@ -25,23 +25,18 @@ namespace UnityEngine
         }
 
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-        public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
         public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
         public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
         public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
         public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
-        public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
-        public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
         public float grayscale
         {
             get { return 0.299f * r + 0.587f * g + 0.114f * b; }
         }
 
-        public static Color operator *(Color x, Color y) { return new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a); }
         public static Color operator *(Color x, float d) { return new Color(x.r * d, x.g * d, x.b * d, x.a * d); }
-        public static Color operator *(float d, Color x) { return new Color(x.r * d, x.g * d, x.b * d, x.a * d); }
 
         public static bool operator ==(Color x, Color y)
         {
@@ -91,32 +86,20 @@ namespace UnityEngine
         {
             return (byte)Math.Round(Mathf.Clamp01(f) * 255f);
         }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "RGBA({0}, {1}, {2}, {3})", r, g, b, a);
-        }
     }
 
     public static class ColorUtility
     {
-        // "#RGB", "#RRGGBB", "#RGBA" or "#RRGGBBAA"; on failure the colour is all zero.
+        // "#RRGGBB"; on failure the colour is all zero.
         public static bool TryParseHtmlString(string htmlString, out Color color)
         {
             color = new Color(0f, 0f, 0f, 0f);
             if (string.IsNullOrEmpty(htmlString) || htmlString[0] != '#') return false;
             string hex = htmlString.Substring(1);
-            if (hex.Length == 3 || hex.Length == 4)
-            {
-                char[] doubled = new char[hex.Length * 2];
-                for (int i = 0; i < hex.Length; i++) doubled[2 * i] = doubled[2 * i + 1] = hex[i];
-                hex = new string(doubled);
-            }
-            if (hex.Length != 6 && hex.Length != 8) return false;
+            if (hex.Length != 6) return false;
             uint value;
             if (!uint.TryParse(hex, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out value)) return false;
-            if (hex.Length == 6) value = (value << 8) | 0xFF;
-            color = new Color32((byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value);
+            color = new Color32((byte)(value >> 16), (byte)(value >> 8), (byte)value, 255);
             return true;
         }
 
@@ -124,12 +107,6 @@ namespace UnityEngine
         {
             Color32 c = color;
             return string.Format("{0:X2}{1:X2}{2:X2}", c.r, c.g, c.b);
-        }
-
-        public static string ToHtmlStringRGBA(Color color)
-        {
-            Color32 c = color;
-            return string.Format("{0:X2}{1:X2}{2:X2}{3:X2}", c.r, c.g, c.b, c.a);
         }
     }
 }

@@ -1,6 +1,4 @@
 // Stand-in for Unity's Component: something attached to a GameObject, with the lookups it forwards to its GameObject.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -36,12 +34,6 @@ namespace UnityEngine
         public string tag
         {
             get { return owner.tag; }
-            set { owner.tag = value; }
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return owner.GetComponent(type);
         }
 
         public T GetComponent<T>()
@@ -54,19 +46,9 @@ namespace UnityEngine
             return owner.GetComponents<T>();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return owner.GetComponentInChildren<T>(includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return owner.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            owner.SendMessage(methodName, value);
         }
     }
 }

@@ -5,11 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -19,28 +15,14 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 
     // A yield that waits while keepWaiting is true (checked every frame after Update).
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
     }
 
     public class WaitForSecondsRealtime : CustomYieldInstruction
@@ -52,7 +34,7 @@ namespace UnityEngine
             waitTime = time;
         }
 
-        public float waitTime { get; set; }
+        public float waitTime { get; }
 
         // Unscaled time; the wait starts at the first check (when it is yielded) and can be used again after it ends.
         public override bool keepWaiting
@@ -67,7 +49,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal enum Wait { Frame, Seconds, EndOfFrame, Nested, Custom }
 

@@ -22,11 +22,6 @@ namespace UnityEngine
 
         public static void LogException(Exception exception)
         {
-            if (exception == null)
-            {
-                Write("Exception: ", null);
-                return;
-            }
             string where = exception.StackTrace == null ? "" : " " + exception.StackTrace.Split('\n')[0].Trim();
             Write("Exception: ", exception.GetType().Name + ": " + exception.Message + where);
         }

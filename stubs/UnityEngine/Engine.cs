@@ -19,7 +19,7 @@ namespace UnityEngine
         private static MonoBehaviour[] ordered;  // scripts in execution order; null when it must be worked out again
         private static bool forgotten;
 
-        public static float StepSeconds { get; set; } = 1f / 60f;
+        public static float StepSeconds { get; } = 1f / 60f;
 
         public static bool QuitRequested { get; set; }
 
@@ -31,7 +31,7 @@ namespace UnityEngine
             get { return objects.FindAll(go => !go.destroyed && !go.template && go.transform.parent == null); }
         }
 
-        // One frame: input edges, time, Start, Update, coroutines, LateUpdate, end-of-frame coroutines, destroys, a pending scene load.
+        // One frame: input edges, time, Start, Update, coroutines, end-of-frame coroutines, destroys, a pending scene load.
         public static void Step()
         {
             Step(null);
@@ -59,9 +59,8 @@ namespace UnityEngine
                         Report(e);
                     }
                 }
-                Lifecycle.RunUpdates(false);
+                Lifecycle.RunUpdates();
                 Coroutines.RunPhase(false);
-                Lifecycle.RunUpdates(true);
                 Coroutines.RunPhase(true);
                 foreach (Action action in endOfFrame.ToArray()) action();
                 endOfFrame.Clear();
@@ -183,12 +182,12 @@ namespace UnityEngine
             behaviours.RemoveAll(b => b.destroyed);
         }
 
-        // Scene load: every object goes (scene objects with OnDisable/OnDestroy, templates silently) and coroutines end.
+        // Scene load: every object goes (scene objects with OnDestroy, templates silently) and coroutines end.
         internal static void DestroyAll()
         {
             foreach (GameObject go in objects.ToArray())
             {
-                if (!go.destroyed && go.transform.parent == null) Lifecycle.DestroyTree(go, true);
+                if (!go.destroyed && go.transform.parent == null) Lifecycle.DestroyTree(go);
             }
             pendingDestroys.Clear();
             Coroutines.Clear();

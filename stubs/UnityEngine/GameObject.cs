@@ -11,20 +11,11 @@ namespace UnityEngine
         private bool active = true;
         private readonly Transform ownTransform;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
             ownTransform = (Transform)AddComponentInternal(typeof(Transform));
             Engine.objects.Add(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type type in components) AddComponent(type);
         }
 
         public Transform transform
@@ -140,10 +131,8 @@ namespace UnityEngine
             if (componentType == typeof(Transform)) return ownTransform;
             foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type needed in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-                {
-                    if (needed != null && !needed.IsAbstract && GetComponent(needed) == null) AddComponent(needed);
-                }
+                Type needed = require.m_Type0;
+                if (needed != null && !needed.IsAbstract && GetComponent(needed) == null) AddComponent(needed);
             }
             Component component = AddComponentInternal(componentType);
             if (component is MonoBehaviour behaviour) Lifecycle.Sync(behaviour);
@@ -173,33 +162,12 @@ namespace UnityEngine
             return component;
         }
 
-        // Calls the method on every script of this object that has it (no parameter or one).
-        public void SendMessage(string methodName, object value = null)
-        {
-            bool received = false;
-            foreach (Component c in components.ToArray())
-            {
-                if (c is MonoBehaviour b && !b.destroyed && Lifecycle.SendMessage(b, methodName, value)) received = true;
-            }
-            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        // An active scene object by name, or by a path of names "a/b/c" (a leading '/' asks for a root).
+        // An active scene object by name.
         public static GameObject Find(string name)
         {
-            string[] parts = name.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-            if (parts.Length == 0) return null;
             foreach (GameObject go in Engine.objects)
             {
-                if (!go.IsLive || go.name != parts[parts.Length - 1]) continue;
-                Transform up = go.transform.parent;
-                bool match = true;
-                for (int i = parts.Length - 2; i >= 0 && match; i--)
-                {
-                    match = up != null && up.gameObject.name == parts[i];
-                    if (match) up = up.parent;
-                }
-                if (match && (!name.StartsWith("/") || up == null)) return go;
+                if (go.IsLive && go.name == name) return go;
             }
             return null;
         }

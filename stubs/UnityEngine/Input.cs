@@ -3,11 +3,7 @@ namespace UnityEngine
 {
     public enum TouchPhase
     {
-        Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled,
     }
 
     public struct Touch
@@ -20,10 +16,10 @@ namespace UnityEngine
 
     public static class Input
     {
-        private static readonly bool[] pressed = new bool[3];
-        private static readonly bool[] pressedLastFrame = new bool[3];
-        private static readonly bool[] down = new bool[3];
-        private static readonly bool[] up = new bool[3];
+        private static readonly bool[] pressed = new bool[2];
+        private static readonly bool[] pressedLastFrame = new bool[2];
+        private static readonly bool[] down = new bool[2];
+        private static readonly bool[] up = new bool[2];
         private static Touch[] touchList = new Touch[0];
 
         public static Vector3 mousePosition { get; private set; }

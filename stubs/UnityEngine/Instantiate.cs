@@ -13,37 +13,22 @@ namespace UnityEngine
         private static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
         private static readonly Dictionary<Type, bool> serializableCache = new Dictionary<Type, bool>();
 
-        internal static Object Instantiate(Object original, Transform parent, bool parentGiven)
+        internal static Object Instantiate(Object original)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            switch (original)
-            {
-                case GameObject go:
-                    return CopyTree(go, parent, parentGiven, map);
-                case Component component:
-                    CopyTree(component.gameObject, parent, parentGiven, map);
-                    return map[component];
-                default:
-                    return original.CopyAsset();
-            }
+            return CopyTree((GameObject)original, new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance));
         }
 
-        // The copy is built outside the scene, its fields filled, then placed (as a root, or under the parent) and woken.
-        private static GameObject CopyTree(GameObject original, Transform parent, bool parentGiven, Dictionary<Object, Object> map)
+        // The copy is built outside the scene, its fields filled, then placed as a scene root and woken.
+        private static GameObject CopyTree(GameObject original, Dictionary<Object, Object> map)
         {
             List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
             GameObject root = CopyObjects(original, null, map, pairs);
             root.name = original.name + "(Clone)";
             foreach (KeyValuePair<Component, Component> pair in pairs) CopyFields(pair.Key, pair.Value, map);
-            if (!parentGiven || parent == null)
-            {
-                root.transform.localPosition = original.transform.position;
-                root.transform.localRotation = original.transform.rotation;
-            }
-            bool template = parent != null && parent.gameObject.template;
-            foreach (GameObject go in root.Subtree()) go.template = template;
-            if (parent != null) root.transform.AttachRaw(parent);
+            root.transform.localPosition = original.transform.position;
+            root.transform.localRotation = original.transform.rotation;
+            foreach (GameObject go in root.Subtree()) go.template = false;
             Lifecycle.Refresh(root);
             return root;
         }

@@ -1,4 +1,4 @@
-// Stand-in for the engine's calls into scripts: lifecycle messages found by name (cached per type), SendMessage, activation and destruction.
+// Stand-in for the engine's calls into scripts: lifecycle messages found by name (cached per type), activation and destruction.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         private static readonly Dictionary<Type, ScriptMethods> cache = new Dictionary<Type, ScriptMethods>();
 
-        public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy;
+        public MethodInfo Awake, OnEnable, Start, Update, OnDisable, OnDestroy;
 
         public static ScriptMethods For(Type type)
         {
@@ -24,7 +24,6 @@ namespace UnityEngine
                     OnEnable = Find(type, "OnEnable"),
                     Start = Find(type, "Start"),
                     Update = Find(type, "Update"),
-                    LateUpdate = Find(type, "LateUpdate"),
                     OnDisable = Find(type, "OnDisable"),
                     OnDestroy = Find(type, "OnDestroy"),
                 };
@@ -50,12 +49,12 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), MethodInfo[]> namedMethods = new Dictionary<(Type, string), MethodInfo[]>();
 
         // Invokes a script method; an exception is reported and the caller goes on.
-        internal static object Call(MonoBehaviour script, MethodInfo method, object[] args = null)
+        internal static void Call(MonoBehaviour script, MethodInfo method)
         {
-            if (method == null) return null;
+            if (method == null) return;
             try
             {
-                return method.Invoke(script, args);
+                method.Invoke(script, null);
             }
             catch (TargetInvocationException e)
             {
@@ -65,7 +64,6 @@ namespace UnityEngine
             {
                 Engine.Report(e);
             }
-            return null;
         }
 
         // Brings a script's Awake / OnEnable / OnDisable state in line with its object's state.
@@ -115,16 +113,16 @@ namespace UnityEngine
                     if (script.started || !script.onEnableCalled || script.destroyed || !script.gameObject.IsLive) continue;
                     script.started = true;
                     any = true;
-                    if (Call(script, script.methods.Start) is IEnumerator routine) Coroutines.Start(script, routine, null);
+                    Call(script, script.methods.Start);
                 }
             }
         }
 
-        internal static void RunUpdates(bool late)
+        internal static void RunUpdates()
         {
             foreach (MonoBehaviour script in Engine.Ordered())
             {
-                MethodInfo method = late ? script.methods.LateUpdate : script.methods.Update;
+                MethodInfo method = script.methods.Update;
                 if (method == null || !script.started || !script.enabled || script.destroyed || !script.gameObject.IsLive) continue;
                 Call(script, method);
             }
@@ -160,7 +158,7 @@ namespace UnityEngine
             switch (obj)
             {
                 case GameObject go:
-                    DestroyTree(go, true);
+                    DestroyTree(go);
                     break;
                 case Transform _:
                     obj.destroyQueued = false;
@@ -175,12 +173,12 @@ namespace UnityEngine
             }
         }
 
-        // OnDisable then OnDestroy for the scripts of the tree (when asked and in the scene), then everything in it equals null.
-        internal static void DestroyTree(GameObject root, bool callScripts)
+        // OnDisable then OnDestroy for the scripts of the tree (when in the scene), then everything in it equals null.
+        internal static void DestroyTree(GameObject root)
         {
             List<GameObject> tree = root.Subtree();
             foreach (GameObject go in tree) go.destroying = true;
-            if (callScripts && !root.template)
+            if (!root.template)
             {
                 foreach (GameObject go in tree)
                 {
@@ -230,47 +228,6 @@ namespace UnityEngine
             component.gameObject.components.Remove(component);
             component.destroyed = true;
             Engine.Forget();
-        }
-
-        // SendMessage to one script: the first method of that name taking value (or nothing, or a convertible value).
-        internal static bool SendMessage(MonoBehaviour script, string methodName, object value)
-        {
-            MethodInfo[] candidates = MethodsNamed(script.GetType(), methodName);
-            MethodInfo chosen = null;
-            object[] args = null;
-            foreach (MethodInfo m in candidates)
-            {
-                ParameterInfo[] ps = m.GetParameters();
-                if (ps.Length == 1 && value != null && ps[0].ParameterType.IsInstanceOfType(value))
-                {
-                    chosen = m;
-                    args = new[] { value };
-                    break;
-                }
-            }
-            if (chosen == null) chosen = Array.Find(candidates, m => m.GetParameters().Length == 0);
-            if (chosen == null && candidates.Length > 0)
-            {
-                chosen = candidates[0];
-                Type type = chosen.GetParameters()[0].ParameterType;
-                object arg = null;
-                if (value is IConvertible && (type.IsPrimitive || type.IsEnum || type == typeof(string)))
-                {
-                    arg = type.IsEnum ? Enum.Parse(type, value.ToString()) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
-                }
-                else if (value == null && type.IsValueType)
-                {
-                    arg = Activator.CreateInstance(type);
-                }
-                else
-                {
-                    arg = value;
-                }
-                args = new[] { arg };
-            }
-            if (chosen == null) return false;
-            Call(script, chosen, args);
-            return true;
         }
 
         // A method of that name on the type or its bases, any access, returning IEnumerator, with no parameter or one.

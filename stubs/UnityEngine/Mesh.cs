@@ -1,6 +1,4 @@
 // Stand-in for Unity's Mesh and MeshFilter: geometry kept as given (nothing is drawn).
-using System;
-
 namespace UnityEngine
 {
     public sealed class Mesh : Object
@@ -42,11 +40,6 @@ namespace UnityEngine
             set { meshColors = Copy(value); }
         }
 
-        public void Clear()
-        {
-            Clear(true);
-        }
-
         public void Clear(bool keepVertexLayout)
         {
             meshVertices = new Vector3[0];
@@ -65,22 +58,14 @@ namespace UnityEngine
     public sealed class MeshFilter : Component
     {
         [SerializeField] private Mesh m_Mesh;
-        private bool ownsMesh;  // not serialized: a copy of this filter shares the mesh until it asks for its own
 
-        // This filter's own mesh: made on first use, or copied from a shared one (Unity's behaviour).
+        // This filter's own mesh, made on first use.
         public Mesh mesh
         {
             get
             {
                 if (m_Mesh == null) m_Mesh = new Mesh();
-                else if (!ownsMesh) m_Mesh = (Mesh)m_Mesh.CopyAsset();
-                ownsMesh = true;
                 return m_Mesh;
-            }
-            set
-            {
-                m_Mesh = value;
-                ownsMesh = true;
             }
         }
     }

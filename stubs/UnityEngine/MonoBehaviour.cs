@@ -18,17 +18,12 @@ namespace UnityEngine
                 if (this is MonoBehaviour script) Lifecycle.Sync(script);
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_Enabled && gameObject != null && gameObject.IsLive; }
-        }
     }
 
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken;          // Awake has run
-        internal bool onEnableCalled;  // OnEnable has run and OnDisable not since
+        internal bool onEnableCalled;  // OnEnable has run and the script has not been disabled since
         internal bool started;         // Start has run
         private ScriptMethods scriptMethods;
 
@@ -73,11 +68,6 @@ namespace UnityEngine
         public void StopCoroutine(string methodName)
         {
             Coroutines.Stop(this, c => c.methodName == methodName);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Coroutines.Stop(this, c => c.routine == routine);
         }
 
         public void StopCoroutine(Coroutine routine)

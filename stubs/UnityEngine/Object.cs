@@ -11,7 +11,7 @@ namespace UnityEngine
         private string objectName = "";
         internal bool destroyed;      // gone: compares equal to null
         internal bool destroyQueued;  // Destroy was called inside a frame; it happens at the end of the frame
-        internal bool destroying;     // its OnDisable/OnDestroy are running
+        internal bool destroying;     // its OnDestroy is running
 
         public virtual string name
         {
@@ -58,16 +58,6 @@ namespace UnityEngine
             return destroyed ? "null" : name + " (" + GetType().FullName + ")";
         }
 
-        // A memberwise copy with its own identity (Instantiate of assets such as a Mesh or Material).
-        internal Object CopyAsset()
-        {
-            Object copy = (Object)MemberwiseClone();
-            copy.instanceId = ++nextInstanceId;
-            copy.destroyed = copy.destroyQueued = copy.destroying = false;
-            copy.objectName = objectName + "(Clone)";
-            return copy;
-        }
-
         public static void Destroy(Object obj)
         {
             Lifecycle.RequestDestroy(obj);
@@ -78,44 +68,23 @@ namespace UnityEngine
             Lifecycle.RequestDestroy(obj);
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Instantiate(original, null, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, true);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Instantiate(original, null, false);
+            return (T)Cloner.Instantiate(original);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, true);
-        }
-
-        // The first component of that type (or the first GameObject) on an active scene object.
+        // The first component of that type on an active scene object.
         public static Object FindObjectOfType(Type type)
         {
             foreach (GameObject go in Engine.objects)
             {
                 if (!go.IsLive) continue;
-                if (type.IsInstanceOfType(go)) return go;
                 foreach (Component c in go.components)
                 {
                     if (!c.destroyed && type.IsInstanceOfType(c)) return c;
                 }
             }
             return null;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
         }
     }
 }

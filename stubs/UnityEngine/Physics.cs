@@ -13,22 +13,16 @@ namespace UnityEngine
             rayDirection = direction.normalized;
         }
 
-        public Vector3 origin { get; set; }
+        public Vector3 origin { get; }
 
         public Vector3 direction
         {
             get { return rayDirection; }
-            set { rayDirection = value.normalized; }
         }
 
         public Vector3 GetPoint(float distance)
         {
             return origin + rayDirection * distance;
-        }
-
-        public override string ToString()
-        {
-            return "Origin: " + origin + ", Dir: " + rayDirection;
         }
     }
 
@@ -36,12 +30,6 @@ namespace UnityEngine
     {
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
-        public Collider collider { get; internal set; }
-
-        public Transform transform
-        {
-            get { return collider == null ? null : collider.transform; }
-        }
     }
 
     public static class Physics
@@ -66,12 +54,12 @@ namespace UnityEngine
                     Vector3 extents = Vector3.Scale(go.transform.lossyScale, box.size) * 0.5f;
                     extents = new Vector3(Math.Abs(extents.x), Math.Abs(extents.y), Math.Abs(extents.z));
                     if (extents.x == 0f || extents.y == 0f) continue;
-                    Vector3 center = go.transform.TransformPoint(box.center);
+                    Vector3 center = go.transform.position;
                     float distance;
                     if (!Enter(ray, center - extents, center + extents, out distance) || distance > maxDistance) continue;
                     if (hit && distance >= hitInfo.distance) continue;
                     hit = true;
-                    hitInfo = new RaycastHit { point = ray.GetPoint(distance), distance = distance, collider = box };
+                    hitInfo = new RaycastHit { point = ray.GetPoint(distance), distance = distance };
                 }
             }
             return hit;

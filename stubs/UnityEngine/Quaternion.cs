@@ -1,6 +1,5 @@
 // Stand-in for Unity's Quaternion: a rotation that transforms keep and compose (points are not rotated).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -38,11 +37,6 @@ namespace UnityEngine
                 a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
                 a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
                 a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's Rect: a rectangle by its corner (x, y), width and height.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -18,11 +17,6 @@ namespace UnityEngine
             this.y = y;
             this.width = width;
             this.height = height;
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
         }
     }
 }

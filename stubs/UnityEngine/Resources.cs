@@ -7,18 +7,10 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        private readonly byte[] data;
         private readonly string content;
-
-        public TextAsset(string text)
-        {
-            content = text ?? "";
-            data = Encoding.UTF8.GetBytes(content);
-        }
 
         internal TextAsset(byte[] bytes)
         {
-            data = bytes;
             using (StreamReader reader = new StreamReader(new MemoryStream(bytes), Encoding.UTF8, true))
             {
                 content = reader.ReadToEnd();
@@ -29,31 +21,16 @@ namespace UnityEngine
         {
             get { return content; }
         }
-
-        public byte[] bytes
-        {
-            get { return (byte[])data.Clone(); }
-        }
-
-        public override string ToString()
-        {
-            return content;
-        }
     }
 
     public static class Resources
     {
-        private static readonly string[] textExtensions = { ".txt", ".csv", ".json", ".xml", ".bytes", ".html", ".htm", ".yaml", ".fnt" };
+        private static readonly string[] textExtensions = { ".csv", ".json" };
         private static readonly string[] imageExtensions = { ".png" };
 
         public static T Load<T>(string path) where T : Object
         {
             return Load(path, typeof(T)) as T;
-        }
-
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
         }
 
         // Resources/<path>.png as a Texture2D, Resources/<path>.<text extension> as a TextAsset; null when there is none.
@@ -83,7 +60,7 @@ namespace UnityEngine
             return null;
         }
 
-        // The file for the path with one of the extensions; Unity's lookup ignores case, so a second pass does too.
+        // The file for the path with one of the extensions.
         private static string Find(string path, string[] extensions)
         {
             string root = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -92,17 +69,6 @@ namespace UnityEngine
             {
                 string file = Path.Combine(root, wanted + extension);
                 if (File.Exists(file)) return file;
-            }
-            if (!Directory.Exists(root)) return null;
-            foreach (string file in Directory.EnumerateFiles(root, "*", SearchOption.AllDirectories))
-            {
-                string relative = Path.GetRelativePath(root, file).Replace('\\', '/');
-                string extension = Path.GetExtension(relative);
-                if (Array.Exists(extensions, e => string.Equals(e, extension, StringComparison.OrdinalIgnoreCase))
-                    && string.Equals(relative.Substring(0, relative.Length - extension.Length), wanted, StringComparison.OrdinalIgnoreCase))
-                {
-                    return file;
-                }
             }
             return null;
         }

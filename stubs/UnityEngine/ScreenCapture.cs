@@ -11,12 +11,10 @@ namespace UnityEngine
     {
         private static uint[] crcTable;
 
-        // Written at the end of the frame (at once outside a frame); a relative path goes under Application.persistentDataPath.
+        // Written at the end of the frame.
         public static void CaptureScreenshot(string filename)
         {
-            string path = Path.IsPathRooted(filename) ? filename : Path.Combine(Application.persistentDataPath, filename);
-            if (Engine.inFrame) Engine.endOfFrame.Add(() => Write(path));
-            else Write(path);
+            Engine.endOfFrame.Add(() => Write(filename));
         }
 
         private static void Write(string path)

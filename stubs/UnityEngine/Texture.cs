@@ -1,6 +1,4 @@
 // Stand-in for Unity's Texture and Texture2D: an image's size (LoadImage reads it from a PNG; no pixels are kept).
-using System;
-
 namespace UnityEngine
 {
     public class Texture : Object

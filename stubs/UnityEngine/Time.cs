@@ -11,11 +11,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
 
-        public static float time
-        {
-            get { return (float)timeExact; }
-        }
-
         public static float unscaledTime
         {
             get { return (float)unscaledTimeExact; }

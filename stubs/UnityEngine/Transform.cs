@@ -63,11 +63,6 @@ namespace UnityEngine
             return children[index];
         }
 
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
-        }
-
         // With worldPositionStays the world position, rotation and scale are kept; otherwise the local ones.
         public void SetParent(Transform parent, bool worldPositionStays)
         {
@@ -108,19 +103,6 @@ namespace UnityEngine
         {
             parentTransform = parent;
             if (parent != null) parent.children.Add(this);
-        }
-
-        // A direct child by name, or a path of names "a/b" below this transform; inactive children included.
-        public Transform Find(string n)
-        {
-            Transform current = this;
-            foreach (string part in n.Split('/'))
-            {
-                if (part.Length == 0) continue;
-                current = current.children.Find(c => c.name == part);
-                if (current == null) return null;
-            }
-            return current;
         }
 
         public Vector3 TransformPoint(Vector3 localPoint)
