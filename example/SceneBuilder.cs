@@ -41,17 +41,16 @@ public class SceneBuilder
 
     void Build()
     {
-        uiWidth = Screen.width > Screen.height ? 800f * Screen.width / Screen.height : 800f;
-        uiHeight = Screen.height > Screen.width ? 800f * Screen.height / Screen.width : 800f;
-        Vector3 uiScale = Vector3.one * (2f / uiHeight);
-        atlas = MakeAtlas();
-
         // The main camera sees the board; its root maps 1 UI unit as NGUI's root does.
         GameObject mainCameraObject = new GameObject("MainCamera");
         mainCameraObject.tag = "MainCamera";
         mainCameraObject.transform.position = new Vector3(0f, 0f, -10f);
-        Camera mainCamera = MakeCamera(mainCameraObject);
+        MakeCamera(mainCameraObject);
         CameraEffectController cameraEffect = mainCameraObject.AddComponent<CameraEffectController>();
+        uiWidth = cameraEffect.width;
+        uiHeight = cameraEffect.height;
+        Vector3 uiScale = Vector3.one * (2f / uiHeight);
+        atlas = MakeAtlas();
         GameObject boardRoot = Child(mainCameraObject, "BoardRoot");
         boardRoot.transform.localPosition = new Vector3(0f, 0f, 10f);
         boardRoot.transform.localScale = uiScale;

@@ -6,7 +6,7 @@ namespace GameServer
 {
     public static class Program
     {
-        /// <summary>GameServer &lt;port&gt; [--version X.Y.Z]: serves until stdin closes or Ctrl+C.</summary>
+        /// <summary>GameServer &lt;port&gt; [--version X.Y.Z]: serves until Ctrl+C or the process is stopped.</summary>
         public static int Main(string[] args)
         {
             int port = 0;
@@ -38,13 +38,6 @@ namespace GameServer
             {
                 server.Start();
                 Console.WriteLine("GameServer listening on " + server.BaseUrl);
-                new Thread(() =>
-                {
-                    while (Console.In.ReadLine() != null)
-                    {
-                    }
-                    done.Set();
-                }) { IsBackground = true }.Start();
                 done.Wait();
             }
             return 0;
