@@ -351,14 +351,19 @@ public class SceneBuilder
 
     static void Set(object target, string fieldName, object value)
     {
+        FieldOf(target, fieldName).SetValue(target, value);
+    }
+
+    /// <summary>
+    /// A field of the target's class or one of its bases, any access, as the inspector shows it.
+    /// </summary>
+    public static FieldInfo FieldOf(object target, string fieldName)
+    {
         for (Type type = target.GetType(); type != null; type = type.BaseType)
         {
             FieldInfo field = type.GetField(fieldName, FIELD_FLAGS);
             if (field != null)
-            {
-                field.SetValue(target, value);
-                return;
-            }
+                return field;
         }
         throw new MissingFieldException(target.GetType().Name, fieldName);
     }

@@ -52,13 +52,7 @@ public sealed class World : IDisposable
 
     public static T Field<T>(object target, string name)
     {
-        for (Type type = target.GetType(); type != null; type = type.BaseType)
-        {
-            FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (field != null)
-                return (T)field.GetValue(target);
-        }
-        throw new MissingFieldException(target.GetType().Name, name);
+        return (T)SceneBuilder.FieldOf(target, name).GetValue(target);
     }
 
     /// <summary>
