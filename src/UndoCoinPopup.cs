@@ -37,6 +37,7 @@ public class UndoCoinPopup : MonoBehaviour
         }
 
         SceneSingleton<UserDataManager>.Instance.Star = star - undoPrice;
+        SceneSingleton<WorldMapManager>.Instance.pixelMineUI.SetActive(false);
         Close();
         SceneSingleton<TileManager>.Instance.OnExcuteIapUndo();
     }

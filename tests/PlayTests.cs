@@ -192,10 +192,20 @@ public class PlayTests
             Assert.True(Handheld.VibrateCount > 0);
 
             Tap(world, 1, 2);
-            Assert.NotNull(Popup<UndoCoinPopup>());
+            UndoCoinPopup undo = Popup<UndoCoinPopup>();
+            GameObject menu = World.Get<WorldMapManager>().pixelMineUI;
+            World.Get<UserDataManager>().Star = 0;
+            world.Host.Click("UndoCoinPopup", "OnCoinButtonClicked");
+            Assert.False(undo.gameObject.activeSelf);
+            Assert.True(menu.activeSelf);
+            world.Host.Click("ShopPage", "OnGetStarButtonClicked");
+            Engine.Run(1f);
+            Assert.True(undo.gameObject.activeSelf);
+            world.Host.Click("AlertMessagePopup", "OnOkButtonClicked");
             world.Host.Click("UndoCoinPopup", "OnCoinButtonClicked");
             Assert.Null(Popup<UndoCoinPopup>());
-            Assert.Equal(4, World.Get<UserDataManager>().Star);
+            Assert.False(menu.activeSelf);
+            Assert.Equal(0, World.Get<UserDataManager>().Star);
             Assert.Equal(ETileState.Lock, At(6, 0).State);
             Assert.Equal(23, Count(ETileState.Open));
             Assert.Equal(TileManager.ETileMode.Normal, Mode);
@@ -204,7 +214,7 @@ public class PlayTests
             Tap(world, 1, 2);
             world.Host.Click("UndoCoinPopup", "OnShowAdButtonClicked");
             Assert.Equal(TileManager.ETileMode.Normal, Mode);
-            Assert.Equal(1, AdNetwork.ShownCount);
+            Assert.Equal(2, AdNetwork.ShownCount);
             Assert.Contains(FB.LoggedEvents, e => e.Name == "game_undo" && (string)e.Parameters["type"] == "ads");
 
             Tap(world, 6, 0);
