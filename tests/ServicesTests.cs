@@ -175,6 +175,9 @@ public class ServicesTests
             Assert.True(reloaded == World.Get<GameManager>() && reloaded != null);
             Assert.Equal("Korean", Localization.language);
             Assert.Empty(Engine.Exceptions);
+
+            using (World again = world.Restart())
+                Assert.Equal("코인 1", Text(World.Find("ShopItems").GetComponent<ShopPage>(), "freecoinButtonCountLabel"));
         }
     }
 

@@ -1,5 +1,7 @@
-// Stand-in for NGUI's Localization: texts by key and language, read on first use from Resources/Localization (CSV "KEY,<language>,...").
+// Stand-in for NGUI's Localization: texts by key and language, read on first use from Resources/Localization (CSV "KEY,<language>,...");
+// the chosen language is kept in the persistent-data folder and read back on first use, as NGUI keeps it in the player's preferences.
 using System.Collections.Generic;
+using System.IO;
 using System.Text;
 using UnityEngine;
 
@@ -21,7 +23,9 @@ public static class Localization
         {
             Load();
             int i = System.Array.IndexOf(languages, value);
-            if (i >= 0) current = i;
+            if (i < 0) return;
+            current = i;
+            File.WriteAllText(SavedLanguagePath, value);
         }
     }
 
@@ -47,6 +51,11 @@ public static class Localization
         current = 0;
     }
 
+    static string SavedLanguagePath
+    {
+        get { return Path.Combine(Application.persistentDataPath, "Language"); }
+    }
+
     static void Load()
     {
         if (table != null) return;
@@ -68,6 +77,7 @@ public static class Localization
         {
             if (rows[i][0].Length > 0) table[rows[i][0]] = rows[i];
         }
+        if (File.Exists(SavedLanguagePath)) current = System.Math.Max(0, System.Array.IndexOf(languages, File.ReadAllText(SavedLanguagePath)));
     }
 
     // Rows of fields; quoted fields may hold commas, doubled quotes and line breaks; empty lines are skipped.
