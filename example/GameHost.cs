@@ -137,8 +137,9 @@ public class GameHost
     #region Button events
 
     /// <summary>
-    /// A UI button's event: the method on the object's scripts, or on the GameObject itself; of
-    /// several objects or overloads that fit, the first that takes the arguments.
+    /// A UI button's event: a method that a button is wired to on the object's scripts (its name
+    /// begins with OnClick or ends with Clicked), or SetActive on the GameObject; of several
+    /// objects or overloads that fit, the first that takes the arguments.
     /// </summary>
     public void Click(string objectName, string methodName, params string[] args)
     {
@@ -156,7 +157,8 @@ public class GameHost
             {
                 foreach (MethodInfo method in receiver.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
                 {
-                    if (method.Name != methodName || method.GetParameters().Length != args.Length)
+                    bool wired = receiver is GameObject ? methodName == "SetActive" : methodName.StartsWith("OnClick") || methodName.EndsWith("Clicked");
+                    if (method.Name != methodName || method.GetParameters().Length != args.Length || !wired)
                         continue;
 
                     object[] values;

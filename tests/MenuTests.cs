@@ -205,6 +205,11 @@ public class MenuTests
 
         using (World world = new World())
         {
+            world.Host.Click("UserDataManager", "set_Star", "999");
+            world.Host.Click("UserDataManager", "AddBuyMapList", "2");
+            Assert.Equal("no method set_Star on UserDataManager\nno method AddBuyMapList on UserDataManager\n", world.Output.ToString().Replace("\r", ""));
+            Assert.Equal(5, User.Star);
+            Assert.False(User.IsBuyMap(2));
             world.Host.Click("NewGrid/Cell2", "OnClickedCell");
             world.Host.Click("BuyEventPopup", "OnOkButtonClicked");
             Engine.Run(1f);

@@ -14,6 +14,13 @@ public class ServicesTests
             world.Host.Execute(line);
     }
 
+    // A call that no button makes, in a frame of its own.
+    static void Call(Action action)
+    {
+        Engine.Step(action);
+        Engine.Step();
+    }
+
     static string[] Alerts()
     {
         return World.Find("Popups").GetComponentsInChildren<AlertMessagePopup>()
@@ -131,7 +138,8 @@ public class ServicesTests
             Assert.True(share == null);
             Assert.True(fail.activeInHierarchy);
 
-            Do(world, "click TileManager ShowSuccessPopup", "click SuccessPopup OnShareButtonClicked");
+            Call(() => World.Get<TileManager>().ShowSuccessPopup());
+            Do(world, "click SuccessPopup OnShareButtonClicked");
             GameObject success = World.Find("SuccessPopup(Clone)");
             Assert.False(success.activeSelf);
             Do(world, "click InGameSharePopup OnOkButtonClicked");
@@ -170,7 +178,7 @@ public class ServicesTests
             Do(world, "click LanguageSettingPopup OnOkButtonClicked");
             Assert.False(popup.gameObject.activeSelf);
 
-            Do(world, "click LanguageSettingPopup SetActive true", "click LanguageSettingPopup SetLanguage Korean", "click LanguageSettingPopup OnOkButtonClicked", "wait 0.5");
+            Do(world, "click LanguageSettingPopup SetActive true", "click LanguageSettingObject(Clone)[1] OnButtonClicked", "click LanguageSettingPopup OnOkButtonClicked", "wait 0.5");
             Assert.False(popup.gameObject.activeSelf);
             Assert.True(reloaded == World.Get<GameManager>() && reloaded != null);
             Assert.Equal("Korean", Localization.language);
@@ -188,9 +196,9 @@ public class ServicesTests
         {
             GameObject loading = World.Get<LoadingUIPannel>().loadingObject;
             Assert.False(loading.activeSelf);
-            Do(world, "click LoadingUIPannel Show");
+            Call(() => World.Get<LoadingUIPannel>().Show());
             Assert.True(loading.activeSelf);
-            Do(world, "click LoadingUIPannel Hide");
+            Call(() => World.Get<LoadingUIPannel>().Hide());
             Assert.False(loading.activeSelf);
 
             Assert.Equal(800 * 720 / 1280, World.Find("WorldMapUI/Background").GetComponent<UISprite>().width);
@@ -205,13 +213,15 @@ public class ServicesTests
             ContinentObject asia = World.Find("Asia").GetComponent<ContinentObject>();
             UIWidget area = World.Field<UIWidget>(asia, "areaWidget");
             Assert.Equal(0f, area.alpha);
-            Do(world, "click Asia SetSelect true", "wait 1");
+            Call(() => asia.SetSelect(true));
+            Engine.Run(1f);
             Assert.True(asia.IsSelected);
             Assert.False(World.Field<UILabel>(asia, "nameLabel").gameObject.activeSelf);
             Assert.False(World.Field<UIProgressBar>(asia, "gameProgress").gameObject.activeSelf);
             Assert.Equal(1f, area.alpha);
             Assert.Equal(new Vector3(0f, 40f, 0f), area.transform.localPosition);
-            Do(world, "click Asia SetSelect false", "wait 1");
+            Call(() => asia.SetSelect(false));
+            Engine.Run(1f);
             Assert.True(World.Field<UILabel>(asia, "nameLabel").gameObject.activeSelf);
             Assert.Equal(0f, area.alpha);
             Assert.Equal(Vector3.zero, area.transform.localPosition);
@@ -254,34 +264,37 @@ public class ServicesTests
             Func<EGameSceneSound, int> shots = key => sound.GetComponents<AudioSource>().Sum(s => s.oneShots.Count(o => o.clip.name == key.ToString()));
             Func<EGameSceneSound, AudioSource> loop = key => sound.GetComponents<AudioSource>().SingleOrDefault(s => s.loop && s.clip.name == key.ToString() && s.isPlaying);
 
-            Do(world, "click GameSceneSound PlaySound Flag");
+            Call(() => sound.PlaySound(EGameSceneSound.Flag));
             Assert.Equal(1, shots(EGameSceneSound.Flag));
-            Do(world, "click GameSceneSound PlaySound TaDa 0.5");
+            Call(() => sound.PlaySound(EGameSceneSound.TaDa, 0.5f));
             Assert.Equal(0, shots(EGameSceneSound.TaDa));
             Engine.Run(0.5f);
             Assert.Equal(1, shots(EGameSceneSound.TaDa));
 
-            Do(world, "click GameSceneSound PlaySound Explosion true", "click GameSceneSound PlaySound Explosion true");
+            Call(() => sound.PlaySound(EGameSceneSound.Explosion, true));
+            Call(() => sound.PlaySound(EGameSceneSound.Explosion, true));
             AudioSource explosion = loop(EGameSceneSound.Explosion);
             Assert.NotNull(explosion);
             Engine.Run(2f);
             Assert.True(explosion.isPlaying);
-            Do(world, "click GameSceneSound StopSound Explosion");
+            Call(() => sound.StopSound(EGameSceneSound.Explosion));
             Assert.False(explosion.isPlaying);
 
             OptionManager.Instance.SFX = false;
-            Do(world, "click GameSceneSound PlaySound Dogbark", "click GameSceneSound PlaySound Dogbark 0.1", "wait 0.2");
-            Do(world, "click GameSceneSound PlaySound Dogbark true");
+            Call(() => sound.PlaySound(EGameSceneSound.Dogbark));
+            Call(() => sound.PlaySound(EGameSceneSound.Dogbark, 0.1f));
+            Engine.Run(0.2f);
+            Call(() => sound.PlaySound(EGameSceneSound.Dogbark, true));
             Assert.Equal(0, shots(EGameSceneSound.Dogbark));
             Assert.Null(loop(EGameSceneSound.Dogbark));
             OptionManager.Instance.SFX = true;
-            Do(world, "click GameSceneSound PlaySound CameraShutter 0.5");
+            Call(() => sound.PlaySound(EGameSceneSound.CameraShutter, 0.5f));
             OptionManager.Instance.SFX = false;
             Engine.Run(1f);
             Assert.Equal(0, shots(EGameSceneSound.CameraShutter));
 
             OptionManager.Instance.SFX = true;
-            Do(world, "click GameSceneSound PlaySound Flag true");
+            Call(() => sound.PlaySound(EGameSceneSound.Flag, true));
             AudioSource flagLoop = loop(EGameSceneSound.Flag);
             Assert.NotNull(flagLoop);
             Engine.Step(() => UnityEngine.Object.Destroy(sound.gameObject));
@@ -311,7 +324,10 @@ public class ServicesTests
                 "Event_Game_Share Cuba", "Event_Game_Seemore",
             };
             foreach (string call in calls)
-                Do(world, "click EventTrackingManager " + call);
+            {
+                string[] words = call.Split(' ');
+                Call(() => typeof(EventTrackingManager).GetMethod(words[0]).Invoke(World.Get<EventTrackingManager>(), words.Skip(1).ToArray()));
+            }
 
             string[] expected =
             {
