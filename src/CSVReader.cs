@@ -5,9 +5,9 @@ using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// Reads a CSV under Resources into objects: the header row names the members, and each data row
-/// becomes one T with those members set, converted to their types. An empty cell keeps the
-/// member's default; a bool cell is TRUE/FALSE or 1/0.
+/// Reads a CSV under Resources into objects: the header row names the fields, and each data row
+/// becomes one T with those fields set, converted to their types. An empty cell keeps the
+/// field's default; a bool cell is TRUE/FALSE.
 /// </summary>
 public static class CSVReader
 {
@@ -55,27 +55,7 @@ public static class CSVReader
         FieldInfo field = item.GetType().GetField(name, MEMBER_FLAGS);
         if (field != null)
         {
-            field.SetValue(item, ConvertValue(value, field.FieldType));
-            return;
+            field.SetValue(item, Convert.ChangeType(value, field.FieldType, CultureInfo.InvariantCulture));
         }
-
-        PropertyInfo property = item.GetType().GetProperty(name, MEMBER_FLAGS);
-        if (property != null && property.CanWrite)
-        {
-            property.SetValue(item, ConvertValue(value, property.PropertyType));
-        }
-    }
-
-    static object ConvertValue(string value, Type type)
-    {
-        if (type == typeof(bool))
-        {
-            return value == "1" || value.Equals("true", StringComparison.OrdinalIgnoreCase);
-        }
-        if (type.IsEnum)
-        {
-            return Enum.Parse(type, value);
-        }
-        return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
     }
 }

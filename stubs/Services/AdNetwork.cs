@@ -13,7 +13,6 @@ public static class AdNetwork
     static readonly HashSet<string> loaded = new HashSet<string>();
 
     public static bool IsBannerLoaded { get; private set; }
-    public static bool IsBannerVisible { get; private set; }
 
     public static void Load(string zone, Action<string, bool> onLoaded)
     {
@@ -44,14 +43,13 @@ public static class AdNetwork
         if (onLoaded != null) onLoaded(IsBannerLoaded);
     }
 
+    // The banner itself is drawn by the device; nothing here draws it.
     public static void ShowBanner()
     {
-        if (IsBannerLoaded) IsBannerVisible = true;
     }
 
     public static void HideBanner()
     {
-        IsBannerVisible = false;
     }
 
     public static void Reset()
@@ -61,6 +59,5 @@ public static class AdNetwork
         ShownCount = 0;
         loaded.Clear();
         IsBannerLoaded = false;
-        IsBannerVisible = false;
     }
 }

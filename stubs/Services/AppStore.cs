@@ -17,11 +17,6 @@ public static class AppStore
 
     public static void FetchProducts(IEnumerable<string> skus, Action<Dictionary<string, string>> onFetched, Action<string> onFailed)
     {
-        if (skus == null)
-        {
-            if (onFailed != null) onFailed("no products asked for");
-            return;
-        }
         Dictionary<string, string> prices = new Dictionary<string, string>();
         foreach (string sku in skus)
         {

@@ -1,17 +1,16 @@
-// Stand-in for the device's share sheet: keeps what it was handed (file, text, subject).
+// Stand-in for the device's share sheet: keeps the file and text it was handed.
 public static class ShareSheet
 {
-    public static string LastFilePath, LastText, LastSubject;
+    public static string LastFilePath, LastText;
 
     public static void Share(string filePath, string text, string subject)
     {
         LastFilePath = filePath;
         LastText = text;
-        LastSubject = subject;
     }
 
     public static void Reset()
     {
-        LastFilePath = LastText = LastSubject = null;
+        LastFilePath = LastText = null;
     }
 }

@@ -51,13 +51,11 @@ namespace UnityEngine
 
     public sealed class Coroutine
     {
-        internal enum Wait { Frame, Seconds, EndOfFrame, Nested, Custom }
+        internal enum Wait { Frame, Seconds, EndOfFrame, Custom }
 
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator routine;
         internal readonly string methodName;  // set when started by name
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();  // yielded IEnumerators run inside this coroutine
-        internal readonly List<Coroutine> waiters = new List<Coroutine>();     // coroutines that yielded this one
         internal bool done;
         internal Wait wait;
         internal int waitFrame;
@@ -69,7 +67,6 @@ namespace UnityEngine
             this.owner = owner;
             this.routine = routine;
             this.methodName = methodName;
-            stack.Push(routine);
         }
     }
 
@@ -159,19 +156,17 @@ namespace UnityEngine
         {
             while (!co.done)
             {
-                IEnumerator top = co.stack.Peek();
                 bool waits;
                 try
                 {
-                    bool moved = top.MoveNext();
+                    bool moved = co.routine.MoveNext();
                     if (co.done) return;  // stopped from inside
                     if (!moved)
                     {
-                        co.stack.Pop();
-                        if (co.stack.Count == 0) Finish(co);
-                        continue;
+                        co.done = true;
+                        return;
                     }
-                    waits = WaitFor(co, top.Current);
+                    waits = WaitFor(co, co.routine.Current);
                 }
                 catch (Exception e)
                 {
@@ -196,34 +191,15 @@ namespace UnityEngine
                 case WaitForEndOfFrame _:
                     co.wait = Coroutine.Wait.EndOfFrame;
                     return true;
-                case Coroutine nested:
-                    if (nested.done) return false;
-                    co.wait = Coroutine.Wait.Nested;
-                    nested.waiters.Add(co);
-                    return true;
                 case CustomYieldInstruction custom:
                     if (!custom.keepWaiting) return false;
                     co.wait = Coroutine.Wait.Custom;
                     co.custom = custom;
                     return true;
-                case IEnumerator inner:
-                    co.stack.Push(inner);
-                    return false;
                 default:
                     co.wait = Coroutine.Wait.Frame;  // null or anything else: the next frame
                     return true;
             }
-        }
-
-        // An ended coroutine lets the coroutines waiting on it go on at once.
-        private static void Finish(Coroutine co)
-        {
-            co.done = true;
-            foreach (Coroutine waiter in co.waiters)
-            {
-                if (!waiter.done && waiter.wait == Coroutine.Wait.Nested) Advance(waiter);
-            }
-            co.waiters.Clear();
         }
     }
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         private static readonly Dictionary<Type, ScriptMethods> cache = new Dictionary<Type, ScriptMethods>();
 
-        public MethodInfo Awake, OnEnable, Start, Update, OnDisable, OnDestroy;
+        public MethodInfo Awake, OnEnable, Start, Update, OnDestroy;
 
         public static ScriptMethods For(Type type)
         {
@@ -24,7 +24,6 @@ namespace UnityEngine
                     OnEnable = Find(type, "OnEnable"),
                     Start = Find(type, "Start"),
                     Update = Find(type, "Update"),
-                    OnDisable = Find(type, "OnDisable"),
                     OnDestroy = Find(type, "OnDestroy"),
                 };
                 cache[type] = methods;
@@ -66,7 +65,7 @@ namespace UnityEngine
             }
         }
 
-        // Brings a script's Awake / OnEnable / OnDisable state in line with its object's state.
+        // Brings a script's Awake / OnEnable state in line with its object's state.
         internal static void Sync(MonoBehaviour script)
         {
             if (Engine.loading || script.destroyed || script.destroying || script.gameObject.destroying) return;
@@ -82,10 +81,7 @@ namespace UnityEngine
                 Call(script, script.methods.OnEnable);
             }
             if (script.onEnableCalled && (!go.IsLive || !script.enabled))
-            {
                 script.onEnableCalled = false;
-                Call(script, script.methods.OnDisable);
-            }
         }
 
         // After an activation or parent change: wakes, enables or disables the scripts of the subtree; inactive ones lose their coroutines.
@@ -173,24 +169,13 @@ namespace UnityEngine
             }
         }
 
-        // OnDisable then OnDestroy for the scripts of the tree (when in the scene), then everything in it equals null.
+        // OnDestroy for the scripts of the tree (when in the scene), then everything in it equals null.
         internal static void DestroyTree(GameObject root)
         {
             List<GameObject> tree = root.Subtree();
             foreach (GameObject go in tree) go.destroying = true;
             if (!root.template)
             {
-                foreach (GameObject go in tree)
-                {
-                    foreach (Component c in go.components.ToArray())
-                    {
-                        if (c is MonoBehaviour script && script.onEnableCalled)
-                        {
-                            script.onEnableCalled = false;
-                            Call(script, script.methods.OnDisable);
-                        }
-                    }
-                }
                 foreach (GameObject go in tree)
                 {
                     foreach (Component c in go.components.ToArray())
@@ -217,11 +202,6 @@ namespace UnityEngine
             component.destroying = true;
             if (component is MonoBehaviour script && !component.gameObject.template)
             {
-                if (script.onEnableCalled)
-                {
-                    script.onEnableCalled = false;
-                    Call(script, script.methods.OnDisable);
-                }
                 if (script.awoken) Call(script, script.methods.OnDestroy);
                 Coroutines.StopAll(script);
             }
