@@ -155,10 +155,10 @@ public class GameHost
         {
             foreach (object receiver in target.GetComponents<MonoBehaviour>().Cast<object>().Append(target))
             {
+                bool wired = receiver is GameObject ? methodName == "SetActive" : methodName.StartsWith("OnClick") || methodName.EndsWith("Clicked");
                 foreach (MethodInfo method in receiver.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
                 {
-                    bool wired = receiver is GameObject ? methodName == "SetActive" : methodName.StartsWith("OnClick") || methodName.EndsWith("Clicked");
-                    if (method.Name != methodName || method.GetParameters().Length != args.Length || !wired)
+                    if (!wired || method.Name != methodName || method.GetParameters().Length != args.Length)
                         continue;
 
                     object[] values;

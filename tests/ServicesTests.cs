@@ -297,8 +297,7 @@ public class ServicesTests
             Call(() => sound.PlaySound(EGameSceneSound.Flag, true));
             AudioSource flagLoop = loop(EGameSceneSound.Flag);
             Assert.NotNull(flagLoop);
-            Engine.Step(() => UnityEngine.Object.Destroy(sound.gameObject));
-            Engine.Step();
+            Call(() => UnityEngine.Object.Destroy(sound.gameObject));
             Assert.False(flagLoop.isPlaying);
             Assert.True(GameSceneSound.Instance == null);
             Assert.Empty(Engine.Exceptions);
