@@ -55,6 +55,7 @@ public class InGameSharePopup : MonoBehaviour
         GameSceneSound.Instance.PlaySound(EGameSceneSound.ButtonClick);
 
         GameObject.DestroyObject(this.gameObject);
+        Destroy(captureImageTexture.mainTexture);
 
         // The screenshot file is deleted when the popup closes.
         SceneSingleton<TileManager>.Instance.OnShareCompleteButtonClicked();
@@ -143,6 +144,8 @@ public class InGameSharePopup : MonoBehaviour
         Texture2D captureTexture = null;
         do
         {
+            if (captureTexture != null)
+                Destroy(captureTexture);
             captureTexture = Utility.LoadTexture(lastScreenShotFileName);
             yield return new WaitForSeconds(0.2f);
         } while (captureTexture == null || captureTexture.width == captureTexture.height);

@@ -273,6 +273,7 @@ public class NetworkHandler : SceneSingleton<NetworkHandler>
 		yield return www;
 
 		string response = www.text;
+		www.Dispose();
 
 		// If the id is not in the dictionary, the response is dropped without a callback.
 		if (dicTransaction.ContainsKey(tid) == true)

@@ -144,7 +144,7 @@ public class NetworkHandlerCallback
             SceneSingleton<UserDataManager>.Instance.UID = uid;
 
             List<ClearNationData> clearNationDataList = new List<ClearNationData>();
-            List<object> recordList = dataDic["records"] as List<object>;
+            List<object> recordList = (dataDic.ContainsKey("records") ? dataDic["records"] : null) as List<object> ?? new List<object>();
             foreach (Dictionary<string, object> data in recordList)
             {
                 string nation = data["nation"] as string;

@@ -388,7 +388,7 @@ public class ThumbnailManager : SceneSingleton<ThumbnailManager>
         // 307.
         int today = DateTime.Now.Year * 10000 + DateTime.Now.Month * 100 + DateTime.Now.Day;
         
-        for (int i = eventNationInfoDataList.Count - 1; i > 0; i--)
+        for (int i = eventNationInfoDataList.Count - 1; i >= 0; i--)
         {
             if (eventNationInfoDataList[i].MapType == 2)
             {

@@ -168,6 +168,12 @@ public class MenuTests
 
         using (World world = new World())
         {
+            // With a daily map first in the list, the daily grid still lists it.
+            List<NationInfoData> maps = World.Get<GameManager>().eventNationInfoDataList;
+            maps.Insert(0, Nation("Nepal"));
+            maps.RemoveAt(6);
+            Menu.RefreshThumbNailCells();
+            Assert.Equal(new[] { "Nepal" }, Names(Menu.dailyMapGrid));
             world.Host.Click("ThumbnailManager", "OnClickTodayMapButton");
             Assert.True(Playing("Nepal"));
         }

@@ -164,6 +164,12 @@ public class NetworkTests
             Assert.True(Sync());
             Assert.Equal(9, User.Star);
             Assert.Equal(4, User.Mine);
+
+            // A user with no clears may get no "records": the balances still sync.
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            Assert.True(NetworkHandlerCallback.onSelectUserDataForMobile(new NetworkResult(
+                "{\"code\":\"200\",\"data\":{\"profile\":{\"userid\":\"u1\",\"mine\":2,\"star\":6,\"propertyUpdatedAt\":" + now + "},\"time\":" + now + "}}")));
+            Assert.Equal(6, User.Star);
         }
     }
 

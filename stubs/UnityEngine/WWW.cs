@@ -17,7 +17,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         private static readonly HttpClient client = new HttpClient();
 
@@ -52,6 +52,12 @@ namespace UnityEngine
         public override bool keepWaiting
         {
             get { return !isDone; }
+        }
+
+        // Releases the response body.
+        public void Dispose()
+        {
+            lock (gate) body = new byte[0];
         }
 
         private async Task Send(List<KeyValuePair<string, string>> fields)
