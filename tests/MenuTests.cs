@@ -170,8 +170,8 @@ public class MenuTests
         {
             // With a daily map first in the list, the daily grid still lists it.
             List<NationInfoData> maps = World.Get<GameManager>().eventNationInfoDataList;
+            maps.Remove(Nation("Nepal"));
             maps.Insert(0, Nation("Nepal"));
-            maps.RemoveAt(6);
             Menu.RefreshThumbNailCells();
             Assert.Equal(new[] { "Nepal" }, Names(Menu.dailyMapGrid));
             world.Host.Click("ThumbnailManager", "OnClickTodayMapButton");
