@@ -2991,7 +2991,7 @@ private string[] combineValue = new string[] {
     public RawMapData LoadRawMapData(string fileName)
     {
         TextAsset textasset = Resources.Load<TextAsset>("Json/" + fileName);
-        return RenlavioJSON.Json.Deserialize<RawMapData>(textasset.text);
+        return Newtonsoft.Json.JsonConvert.DeserializeObject<RawMapData>(textasset.text);
     }
 
     public void UpdateGameMode()
