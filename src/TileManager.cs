@@ -747,7 +747,6 @@ private string[] combineValue = new string[] {
     {
         SceneSingleton<WorldMapManager>.Instance.pixelMineUI.SetActive(false);
 
-        string nationNmae = nationInfoData.Name;
         if(nationInfoData.MapType == 2)
         {
             SceneSingleton<UserDataManager>.Instance.SaveLoginDate(nationInfoData.DateStr);
@@ -993,9 +992,9 @@ private string[] combineValue = new string[] {
                     if (Camera.main.orthographicSize > minClickableCameraSize)
                     {
                         //월드에는 정확한 위치가 나오... 조정함
-                        Vector3 t_Pos = cMesh.transform.InverseTransformPoint(hit.point);
+                        Vector3 targetPosition = cMesh.transform.InverseTransformPoint(hit.point);
                         StopCoroutine("MoveScrollNZoomInCoroutine");
-                        StartCoroutine("MoveScrollNZoomInCoroutine", t_Pos);
+                        StartCoroutine("MoveScrollNZoomInCoroutine", targetPosition);
                         return;
                     }
 
@@ -1319,9 +1318,9 @@ private string[] combineValue = new string[] {
                     Vector2 coords = new Vector2(col, row);
                     if (!string.IsNullOrEmpty(splitColorData[tileCount])&&tileDict.ContainsKey(coords))
                     {
-                        Color temp = Color.white;
-                        ColorUtility.TryParseHtmlString("#"+splitColorData[tileCount],out temp);
-                        currentTileColor.Add(tileDict[coords], temp);
+                        Color tileColor = Color.white;
+                        ColorUtility.TryParseHtmlString("#"+splitColorData[tileCount],out tileColor);
+                        currentTileColor.Add(tileDict[coords], tileColor);
 
                     }
 
@@ -1349,9 +1348,9 @@ private string[] combineValue = new string[] {
                     Vector2 coords = new Vector2(col, row);
                     if (!string.IsNullOrEmpty(splitColorData[tileCount]) && tileDict.ContainsKey(coords))
                     {
-                        Color temp = Color.white;
-                        ColorUtility.TryParseHtmlString("#" + splitColorData[tileCount], out temp);
-                        tileColorDict.Add(tileDict[coords], temp);
+                        Color tileColor = Color.white;
+                        ColorUtility.TryParseHtmlString("#" + splitColorData[tileCount], out tileColor);
+                        tileColorDict.Add(tileDict[coords], tileColor);
 
                     }
 
@@ -1404,8 +1403,8 @@ private string[] combineValue = new string[] {
                         if (!string.IsNullOrEmpty(rawMapData.rawTileColorData) && t.State == ETileState.Open)
                         {
                             currentTileColor.TryGetValue(t, out color);
-                            float temp = 0.5f + 0.5f * color.grayscale;
-                            color = new Color(temp, temp, temp, 1.0f);
+                            float gray = 0.5f + 0.5f * color.grayscale;
+                            color = new Color(gray, gray, gray, 1.0f);
                             
                             cMesh.AddBackgroundMesh(t.Coords.x + 1, t.Coords.y + 1, "block_0", color);
 
@@ -1780,9 +1779,9 @@ private string[] combineValue = new string[] {
 
                     if (!string.IsNullOrEmpty(splitColorData[tileCount]) && tileDict.ContainsKey(coords))
                     {
-                        Color tempColor = Color.white;
-                        ColorUtility.TryParseHtmlString("#" + splitColorData[tileCount], out tempColor);
-                        currentTileColor.Add(tileDict[coords], tempColor);
+                        Color tileColor = Color.white;
+                        ColorUtility.TryParseHtmlString("#" + splitColorData[tileCount], out tileColor);
+                        currentTileColor.Add(tileDict[coords], tileColor);
 
                     }
 
@@ -1810,8 +1809,8 @@ private string[] combineValue = new string[] {
                         if (!string.IsNullOrEmpty(rawMapData.rawTileColorData))
                         {
                             currentTileColor.TryGetValue(t, out color);
-                            float temp = .5f + 0.5f * color.grayscale;
-                            color = new Color(temp, temp, temp, 1.0f);
+                            float gray = .5f + 0.5f * color.grayscale;
+                            color = new Color(gray, gray, gray, 1.0f);
 
                             cMesh.AddBackgroundMesh(t.Coords.x + 1, t.Coords.y + 1, "block_0", color);   
                         }
@@ -2111,8 +2110,7 @@ private string[] combineValue = new string[] {
         minimapRangeSprite.height = spriteHeight;
 
         //맨 처음 미니맵과 레인지 스프라이트는 세팅을 강제로 만들어준다
-        Vector3 baseLocalPosition = minimapPanel.transform.localPosition;
-        minimapPanel.transform.localPosition= new Vector3((float)135, (float)(-1 * (110 + spriteHeight / 2)), (float)0);
+        minimapPanel.transform.localPosition= new Vector3(135, -1 * (110 + spriteHeight / 2), 0);
 
         CreateMinimapMeshTile();
     }
@@ -2131,21 +2129,21 @@ private string[] combineValue = new string[] {
             cMeshMinimap.maxRows = rawMapData.rows;
 
 
-            Color aa = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+            Color color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
             foreach (Tile t in tileDict.Values)
             {
                 string spriteName = t.GetTileSpriteName(tileMode, true);
                 if (!string.IsNullOrEmpty(rawMapData.rawTileColorData) && t.State == ETileState.Open)
                 {
-                    currentTileColor.TryGetValue(t, out aa);
-                    float temp = 0.25f + 0.5f * aa.grayscale;
-                    aa = new Color(temp, temp, temp, 1.0f);
+                    currentTileColor.TryGetValue(t, out color);
+                    float gray = 0.25f + 0.5f * color.grayscale;
+                    color = new Color(gray, gray, gray, 1.0f);
                 }
                 else
                 {
-                    aa = Color.white;
+                    color = Color.white;
                 }
-                cMeshMinimap.AddBackgroundMesh(t.Coords.x, t.Coords.y, spriteName, aa);
+                cMeshMinimap.AddBackgroundMesh(t.Coords.x, t.Coords.y, spriteName, color);
             }
             cMeshMinimap.DrawMesh();
         }
@@ -2172,12 +2170,11 @@ private string[] combineValue = new string[] {
         }
 
         //GameBoard Position + 카메라 중심까지의 보정
-        Vector3 boardToCenterPos = new Vector3((float)rightUIWidth, (float)topUIHeight);
-        Vector3 temp = scrollviewPanel.transform.localPosition;
-        temp += boardToCenterPos * Camera.main.orthographicSize / 2.0f;
+        Vector3 boardToCenterPos = new Vector3(rightUIWidth, topUIHeight);
+        Vector3 boardPosition = scrollviewPanel.transform.localPosition;
+        boardPosition += boardToCenterPos * Camera.main.orthographicSize / 2.0f;
 
-        Vector3 makePos = temp / minimapCameraOrthographicSize / 4.0f * -1.0f;
-        minimapRangeSprite.transform.localPosition = makePos;
+        minimapRangeSprite.transform.localPosition = boardPosition / minimapCameraOrthographicSize / 4.0f * -1.0f;
 
         if (Camera.main.orthographicSize >= minimapCameraOrthographicSize)
         {
@@ -2243,9 +2240,7 @@ private string[] combineValue = new string[] {
             return null;
         }
 
-        string retString = gridIndex1.ToString() + "_" + gridIndex2.ToString();
-
-        return retString;
+        return gridIndex1.ToString() + "_" + gridIndex2.ToString();
     }
 
     void CheckClickedTile(Vector2 coord)
@@ -2579,8 +2574,7 @@ private string[] combineValue = new string[] {
             int tempEventState = SceneSingleton<UserDataManager>.Instance.EventStage;
             tempEventState++;
 
-            NationInfoData currentInfo = nationInfoData;
-            if (currentInfo == null)
+            if (nationInfoData == null)
             {
                 SceneSingleton<UserDataManager>.Instance.LastEventTime = -1;
             }
@@ -2598,12 +2592,12 @@ private string[] combineValue = new string[] {
 
             bool isFirstClear = false;
             
-            ClearNationData dataTemp = SceneSingleton<UserDataManager>.Instance.GetClearNationData(nationInfoData);
-            if(dataTemp == null || dataTemp.time > timer)
+            ClearNationData savedClearData = SceneSingleton<UserDataManager>.Instance.GetClearNationData(nationInfoData);
+            if(savedClearData == null || savedClearData.time > timer)
             {
                 int grade = rawMapData.CalcWinGrade((int)timer);
                 SceneSingleton<UserDataManager>.Instance.SetClearNationData(nationInfoData, timer, grade);
-                if (dataTemp == null)
+                if (savedClearData == null)
                 {
                     SceneSingleton<GameManager>.Instance.AddClearNation(nationInfoData.Name);
                 }
@@ -2869,9 +2863,9 @@ private string[] combineValue = new string[] {
         }
         int screenWidth = (int)cameraEffectController.width - rightUIWidth;
         int screenHeight = (int)cameraEffectController.height - topUIHeight;
-        float minOrthographicSizeWidth = (float)width / (float)screenWidth;
+        float minOrthographicSizeWidth = (float)width / screenWidth;
         minOrthographicSizeWidth = Mathf.Max(minOrthographicSizeWidth, 1.0f);
-        float minOrthographicSizeHeight = (float)height / (float)screenHeight;
+        float minOrthographicSizeHeight = (float)height / screenHeight;
         minOrthographicSizeHeight = Mathf.Max(minOrthographicSizeHeight, 1.0f);
         float minOrthographicSize = Mathf.Max(minOrthographicSizeWidth, minOrthographicSizeHeight);
 
@@ -2920,9 +2914,9 @@ private string[] combineValue = new string[] {
         }
         int screenWidth = (int)cameraEffectController.width - rightUIWidth;
         int screenHeight = (int)cameraEffectController.height - topUIHeight;
-        float minOrthographicSizeWidth = (float)width / (float)screenWidth;
+        float minOrthographicSizeWidth = (float)width / screenWidth;
         minOrthographicSizeWidth = Mathf.Max(minOrthographicSizeWidth, 1.0f);
-        float minOrthographicSizeHeight = (float)height / (float)screenHeight;
+        float minOrthographicSizeHeight = (float)height / screenHeight;
         minOrthographicSizeHeight = Mathf.Max(minOrthographicSizeHeight, 1.0f);
         float minOrthographicSize = Mathf.Max(minOrthographicSizeWidth, minOrthographicSizeHeight);
 
@@ -3305,8 +3299,8 @@ private string[] combineValue = new string[] {
                         if(SceneSingleton<UserDataManager>.Instance.GetClearNationData(nationinfo) == null)
                         {
                             currentTileColor_ex.TryGetValue(t, out color);
-                            float temp = color.grayscale;
-                            color = new Color(temp, temp, temp, 1.0f);
+                            float gray = color.grayscale;
+                            color = new Color(gray, gray, gray, 1.0f);
                             if (nationinfo.MapType == 2 && false == SceneSingleton<UserDataManager>.Instance.IsLoginDate(nationinfo.DateStr))
                             {
                                 color = Color.grey * 1.5f;
@@ -3344,8 +3338,7 @@ private string[] combineValue = new string[] {
 
     void ProcessScreenshot()
     {
-        string path = SceneSingleton<NativeShareManager>.Instance.MakeScreenshot();
-        lastScreenShotFileName = path;
+        lastScreenShotFileName = SceneSingleton<NativeShareManager>.Instance.MakeScreenshot();
     }
 
     public void OnSoicalShareButtonClicked()
