@@ -63,8 +63,6 @@ public class BuyEventPopup : MonoBehaviour {
         {
             ShowNotEnoughMoneyPopup(EMoneyType.Star);
 
-            string nation = c_ClickNationInfoData.Name;
-
             if (SceneSingleton<GameManager>.Instance.isGameMode == true)
             {
                 SceneSingleton<GameManager>.Instance.hidePopupList.Insert(0, gameObject);
@@ -87,8 +85,6 @@ public class BuyEventPopup : MonoBehaviour {
             {
                 SceneSingleton<UserDataManager>.Instance.AddBuyMapList(c_ClickNationInfoData.Index);
             }
-
-            string nation = c_ClickNationInfoData.Name;
 
             // The popup is destroyed before the game starts so it is not left over the new game.
             GameObject.DestroyObject(this.gameObject);

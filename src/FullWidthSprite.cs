@@ -11,11 +11,11 @@ public class FullWidthSprite : MonoBehaviour {
 
         if(sprite)
         {
-            int current_width = 800;
+            int referenceHeight = 800;
 
             // Scales a reference height of 800 by the screen aspect, e.g. a 1600x900 screen gives
             // 800*1600/900 = 1422 minus offsetWidth, divided by the local x scale.
-            sprite.width = (int)((current_width * Screen.width / Screen.height - offsetWidth)/ sprite.transform.localScale.x);
+            sprite.width = (int)((referenceHeight * Screen.width / Screen.height - offsetWidth)/ sprite.transform.localScale.x);
         }
 	}
 	

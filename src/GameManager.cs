@@ -92,8 +92,7 @@ public class GameManager : SceneSingleton<GameManager>
             NationInfoData data = eventNationInfoDataList[i];
             // The mine count is computed from the tile and grade and written back onto the shared
             // data object.
-            int mine_cnt = RawMapData.GetMineCount(data.Tile, data.Grade);
-            data.Mine = mine_cnt;
+            data.Mine = RawMapData.GetMineCount(data.Tile, data.Grade);
 
             nationInfoDataDic.Add(data.Name, data);
 

@@ -35,11 +35,11 @@ public class InGameSharePopup : MonoBehaviour
     {
         ChangeShareMode(false);
        
-        int width = 600;
-        imageLoading.height = width;
+        int loadingHeight = 600;
+        imageLoading.height = loadingHeight;
         // The loading box is 600 tall with screen-aspect width, e.g. 1067 on 16:9, and the frame
         // adds 20 on each side.
-        imageLoading.width = (int)((float)(width * Screen.width / Screen.height));
+        imageLoading.width = loadingHeight * Screen.width / Screen.height;
         imageFrame.height = imageLoading.height + 20;
         imageFrame.width = imageLoading.width + 20;
 
@@ -113,8 +113,7 @@ public class InGameSharePopup : MonoBehaviour
 
         yield return new WaitForEndOfFrame();
 
-        string localScreenShotFileName = SceneSingleton<NativeShareManager>.Instance.MakeScreenshot();
-        lastScreenShotFileName = localScreenShotFileName;
+        lastScreenShotFileName = SceneSingleton<NativeShareManager>.Instance.MakeScreenshot();
 
         TransformBehaviour tb = TransformBehaviour.GetTransformBehaviour(whiteSprite.gameObject);
         // The flash plays even while the game time scale is zero.
@@ -159,7 +158,7 @@ public class InGameSharePopup : MonoBehaviour
         captureImageTexture.height = previewHeight;
         // The preview is 600 tall and keeps the capture's aspect, e.g. 1920x1080 gives a width of
         // 1066.
-        captureImageTexture.width = (int)((float)(previewHeight * captureTexture.width / captureTexture.height));
+        captureImageTexture.width = previewHeight * captureTexture.width / captureTexture.height;
         imageFrame.height = captureImageTexture.height + 20;
         imageFrame.width = captureImageTexture.width + 20;
 

@@ -71,17 +71,17 @@ public class ThumbnailManager : SceneSingleton<ThumbnailManager>
     {        
         // Ratio of the screen height to the 1280-unit reference height. A 1920-pixel-tall screen
         // gives 1.5, so each grid's y offset grows by half.
-        float temp = (float)Camera.main.pixelHeight/1280f;        
+        float heightRatio = Camera.main.pixelHeight/1280f;        
 
         // Only y is scaled. x stays at the 800-wide page layout, and z is forced to 0.
-        this.totalMapGrid.gameObject.transform.localPosition = new Vector3(totalMapGrid.gameObject.transform.localPosition.x, totalMapGrid.gameObject.transform.localPosition.y * temp, 0);
-        this.clearMapGrid.gameObject.transform.localPosition = new Vector3(clearMapGrid.gameObject.transform.localPosition.x, clearMapGrid.gameObject.transform.localPosition.y * temp, 0);
-        this.likeMapGrid.gameObject.transform.localPosition = new Vector3(likeMapGrid.gameObject.transform.localPosition.x, likeMapGrid.gameObject.transform.localPosition.y * temp, 0);
-        this.dailyMapGrid.gameObject.transform.localPosition = new Vector3(dailyMapGrid.gameObject.transform.localPosition.x, dailyMapGrid.gameObject.transform.localPosition.y * temp, 0);
-        this.bestMapGrid.gameObject.transform.localPosition = new Vector3(bestMapGrid.gameObject.transform.localPosition.x, bestMapGrid.gameObject.transform.localPosition.y * temp, 0);
+        this.totalMapGrid.gameObject.transform.localPosition = new Vector3(totalMapGrid.gameObject.transform.localPosition.x, totalMapGrid.gameObject.transform.localPosition.y * heightRatio, 0);
+        this.clearMapGrid.gameObject.transform.localPosition = new Vector3(clearMapGrid.gameObject.transform.localPosition.x, clearMapGrid.gameObject.transform.localPosition.y * heightRatio, 0);
+        this.likeMapGrid.gameObject.transform.localPosition = new Vector3(likeMapGrid.gameObject.transform.localPosition.x, likeMapGrid.gameObject.transform.localPosition.y * heightRatio, 0);
+        this.dailyMapGrid.gameObject.transform.localPosition = new Vector3(dailyMapGrid.gameObject.transform.localPosition.x, dailyMapGrid.gameObject.transform.localPosition.y * heightRatio, 0);
+        this.bestMapGrid.gameObject.transform.localPosition = new Vector3(bestMapGrid.gameObject.transform.localPosition.x, bestMapGrid.gameObject.transform.localPosition.y * heightRatio, 0);
 
-        this.optionObject.gameObject.transform.localPosition = new Vector3(optionObject.gameObject.transform.localPosition.x, optionObject.gameObject.transform.localPosition.y * temp, 0);
-        this.shopItemGrid.gameObject.transform.localPosition = new Vector3(shopItemGrid.gameObject.transform.localPosition.x, shopItemGrid.gameObject.transform.localPosition.y * temp, 0);
+        this.optionObject.gameObject.transform.localPosition = new Vector3(optionObject.gameObject.transform.localPosition.x, optionObject.gameObject.transform.localPosition.y * heightRatio, 0);
+        this.shopItemGrid.gameObject.transform.localPosition = new Vector3(shopItemGrid.gameObject.transform.localPosition.x, shopItemGrid.gameObject.transform.localPosition.y * heightRatio, 0);
 
         // Grids are positioned before they are filled and sized, and scroll positions are reset
         // only after all of this.
@@ -279,7 +279,7 @@ public class ThumbnailManager : SceneSingleton<ThumbnailManager>
                     continue;
                 }
             }
-            if (eventNationInfoDataList[i].MapType == 1)
+            if (eventNationInfoDataList[i].MapType == (int)EMap_Type.ONLY)
             {
                 ItemThumbCellData data = new ItemThumbCellData();
                 // Index counts only the cells actually added, so a grid has no gaps when maps are
@@ -332,7 +332,7 @@ public class ThumbnailManager : SceneSingleton<ThumbnailManager>
         {
             // Cleared state is looked up by Name here, not by the data object as in
             // CreateThumbNailObject.
-            if (SceneSingleton<UserDataManager>.Instance.GetClearNationData(eventNationInfoDataList[i].Name) != null && eventNationInfoDataList[i].MapType == 1)
+            if (SceneSingleton<UserDataManager>.Instance.GetClearNationData(eventNationInfoDataList[i].Name) != null && eventNationInfoDataList[i].MapType == (int)EMap_Type.ONLY)
             {
                 ItemThumbCellData data = new ItemThumbCellData();
                 data.Index = createdIndex;
