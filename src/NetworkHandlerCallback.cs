@@ -15,13 +15,13 @@ public class NetworkHandlerCallback
         Debug.Log("NetworkHandlerCallback::onVersion : " + result.response);
         if (result.success)
         {
-            object OS = result.data["version"];
-            object isUpdate = result.data["time"];
+            object versionValue = result.data["version"];
+            object timeValue = result.data["time"];
 
             System.Version myVersion = new System.Version(Config.CLIENT_VERSION);
             // System.Version compares numerically per component, so "1.10" ranks above "1.9"; a
             // missing or malformed "version" string throws here.
-            System.Version serverVersion = new System.Version(OS as string);
+            System.Version serverVersion = new System.Version(versionValue as string);
 
             if (serverVersion > myVersion)
                 existNewVersion = true;

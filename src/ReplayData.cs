@@ -20,7 +20,7 @@ public class ReplayData
 	public ReplayData()
 	{
 		_frameNo = 0;
-		_timestamp = (double)0;
+		_timestamp = 0;
 		_clickedCoords = Vector2.zero;
 		_action = 0;
 	}
@@ -53,6 +53,6 @@ public class ReplayData
 	{
 		// The timestamp keeps only three decimals, so a round trip through the constructor loses
 		// finer precision.
-		return string.Format( "{0}:{1:F3}:{2}:{3}:{4}", _frameNo, _timestamp, _clickedCoords.x, _clickedCoords.y, ( int )_action );
+		return string.Format( "{0}:{1:F3}:{2}:{3}:{4}", _frameNo, _timestamp, _clickedCoords.x, _clickedCoords.y, _action );
 	}
 }

@@ -22,11 +22,11 @@ public class ClearNationData
     public ClearNationData(string nation, string data)
     {
         this.nation = nation;
-        string[] str = data.Split(':');
-        if (str.Length < 3)
+        string[] fields = data.Split(':');
+        if (fields.Length < 3)
         {
             // 미포함되어 있는 경우는 0
-            if (str.Length < 2)
+            if (fields.Length < 2)
             {
                 this.time = -1.0f;
                 this.grade = 0;
@@ -34,17 +34,17 @@ public class ClearNationData
             }
             else
             {
-                this.time = Convert.ToDouble(str[0]);
-                this.grade = Convert.ToInt32(str[1]);
+                this.time = Convert.ToDouble(fields[0]);
+                this.grade = Convert.ToInt32(fields[1]);
                 this.paletteColor = Color.green;
             }
         }
         else
         {
-            this.time = Convert.ToDouble(str[0]);
-            this.grade = Convert.ToInt32(str[1]);
+            this.time = Convert.ToDouble(fields[0]);
+            this.grade = Convert.ToInt32(fields[1]);
 
-            string color = str[2];
+            string color = fields[2];
             ColorUtility.TryParseHtmlString(color, out this.paletteColor);
         }
     }
@@ -488,8 +488,7 @@ public class UserDataManager : SceneSingleton<UserDataManager>
     {
         if (Utility.isValueStored(usingPlateFileName))
         {
-            int index = Utility.loadValue<int>(usingPlateFileName);
-            this.mUsingPlate = index;
+            this.mUsingPlate = Utility.loadValue<int>(usingPlateFileName);
         }
         else
         {
@@ -787,9 +786,9 @@ public class UserDataManager : SceneSingleton<UserDataManager>
                 restNationData.Add(ndata);
             }
 
-            SceneSingleton<NetworkHandler>.Instance.updateNationRecordForMobile(restNationData, (t) =>
+            SceneSingleton<NetworkHandler>.Instance.updateNationRecordForMobile(restNationData, (result) =>
             {
-                NetworkHandlerCallback.OnUpdateNationRecordForMobile(t);
+                NetworkHandlerCallback.OnUpdateNationRecordForMobile(result);
             });
         }
     }
